@@ -52,9 +52,10 @@ namespace NetProfiles
 			}
 			else if (addresses[0] is GatewayIPAddressInformation)
 			{
-				// Gateway entries are not filtered by address family, so an IPv6 gateway listed
-				// first is returned as it is.
+				// Only IPv4 gateways are kept, as for the other lists, so an IPv6 gateway listed
+				// first is skipped.
 				found = from GatewayIPAddressInformation ipai in addresses
+						where ipai.Address.AddressFamily == AddressFamily.InterNetwork
 						select ipai.Address;
 
 				return found.Count() > 0 ? found.First<IPAddress>().ToString() : "";
@@ -204,9 +205,8 @@ namespace NetProfiles
 
 			Debug.WriteLine(name + " in Stauts:" + ips.First().ToString());
 
-			// Any status other than NotPresent, including Down, counts as active; an unknown name
-			// throws.
-			return (ips.First()!= OperationalStatus.NotPresent);
+			// Only an Up adapter counts as active; an unknown name throws.
+			return (ips.First() == OperationalStatus.Up);
 		}
 
 	}
