@@ -128,7 +128,8 @@ namespace NetProfiles
 			}
 
 			// Each netsh call is started without waiting, so the two commands may run concurrently
-			// and failures are not reported.
+			// and failures are not reported; each Process object is disposed at once to release its
+			// handle, which leaves the process running.
 			foreach (string arg in cmds)
 			{
 				Process.Start(
@@ -144,7 +145,7 @@ namespace NetProfiles
 						,
 						CreateNoWindow = true
 					}
-				);
+				).Dispose();
 
 			}
 
