@@ -21,7 +21,7 @@ namespace NetProfiles
 			{
 				// Re-enumerated on every read, so status and address values are current rather
 				// than cached; only wired and wireless adapters are listed.
-				var found = from NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces()
+				var found = from ni in NetworkInterface.GetAllNetworkInterfaces()
 							where ni.NetworkInterfaceType == NetworkInterfaceType.Ethernet ||
 							ni.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
 							select ni;
@@ -74,7 +74,7 @@ namespace NetProfiles
 
 		private static string GetIPMask(UnicastIPAddressInformationCollection addresses)
 		{
-			var found = from UnicastIPAddressInformation ipai in addresses
+			var found = from ipai in addresses
 						where ipai.Address.AddressFamily == AddressFamily.InterNetwork
 						select ipai.IPv4Mask;
 
@@ -155,7 +155,7 @@ namespace NetProfiles
 		{
 			string currentProfile = "unknown";
 
-			var foundIF = from NetworkInterface ni in Adapters
+			var foundIF = from ni in Adapters
 						  where ni.Name == adapter
 						  select ni;
 
@@ -164,12 +164,12 @@ namespace NetProfiles
 
 			clsNetProfile AdapterProfile = new clsNetProfile();
 
-			AdapterProfile.IP = GetIPFromCollection(ip.UnicastAddresses.ToList<UnicastIPAddressInformation>()).ToString();
-			AdapterProfile.DNS = GetIPFromCollection(ip.DnsAddresses.ToList<IPAddress>()).ToString();
-			AdapterProfile.Gateway = GetIPFromCollection(ip.GatewayAddresses.ToList<GatewayIPAddressInformation>()).ToString();
+			AdapterProfile.IP = GetIPFromCollection(ip.UnicastAddresses.ToList<UnicastIPAddressInformation>());
+			AdapterProfile.DNS = GetIPFromCollection(ip.DnsAddresses.ToList<IPAddress>());
+			AdapterProfile.Gateway = GetIPFromCollection(ip.GatewayAddresses.ToList<GatewayIPAddressInformation>());
 			AdapterProfile.SubnetMask = GetIPMask(ip.UnicastAddresses);
 
-			var result = from clsNetProfile profile in profiles
+			var result = from profile in profiles
 						 where (profile.IP == AdapterProfile.IP &&
 						  profile.SubnetMask == AdapterProfile.SubnetMask &&
 						  profile.Gateway == AdapterProfile.Gateway &&
@@ -192,7 +192,7 @@ namespace NetProfiles
 		public static string[] AdapterNames()
 		{
 
-			var found = (from NetworkInterface ni in Adapters.OrderBy<NetworkInterface, string>(ni => ni.Name)
+			var found = (from ni in Adapters.OrderBy<NetworkInterface, string>(ni => ni.Name)
 						 select ni.Name);
 
 			return found.ToArray<string>();
@@ -200,7 +200,7 @@ namespace NetProfiles
 
 		public static bool IsAdapterActive(string name)
 		{
-			var ips = from NetworkInterface ni in Adapters
+			var ips = from ni in Adapters
 						where ni.Name == name
 						select ni.OperationalStatus;
 
