@@ -26,11 +26,9 @@ namespace NetProfiles
 							ni.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
 							select ni;
 
-				_interfaces = found.ToList<NetworkInterface>();
-				return _interfaces;
+				return found.ToList<NetworkInterface>();
 			}
 		}
-		private static List<NetworkInterface> _interfaces = null;
 		private static string GetIPFromCollection(System.Collections.IList addresses)
 		{
 			IEnumerable<IPAddress> found;
