@@ -198,14 +198,14 @@ namespace NetProfiles
 
 		public static bool IsAdapterActive(string name)
 		{
-			var ips = from ni in Adapters
+			var statuses = from ni in Adapters
 						where ni.Name == name
 						select ni.OperationalStatus;
 
-			Debug.WriteLine(name + " in Stauts:" + ips.First().ToString());
+			Debug.WriteLine(name + " in Status:" + statuses.First().ToString());
 
 			// Only an Up adapter counts as active; an unknown name throws.
-			return (ips.First() == OperationalStatus.Up);
+			return (statuses.First() == OperationalStatus.Up);
 		}
 
 	}
